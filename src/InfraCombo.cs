@@ -319,10 +319,12 @@ namespace Infra.Formy
         #region Pola i metody IRejestrację
             public void RejestrujKontrolke()
             {
+                InfraFormExtender.Rejestruj(this);
             }
 
             public void WyrejestrujKontrolke()
             {
+                InfraFormExtender.Wyrejestruj(this);
             }
         #endregion
 

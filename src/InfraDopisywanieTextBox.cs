@@ -617,11 +617,11 @@ namespace Infra.Formy
 
         public void RejestrujKontrolke()
         {
-
+            InfraFormExtender.Rejestruj(this);
         }
         public void WyrejestrujKontrolke()
         {
-
+            InfraFormExtender.Wyrejestruj(this);
         }
 
 

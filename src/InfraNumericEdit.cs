@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1Input;
-using C1.Win.C1TrueDBGrid;
 using Infra.Konwersje;
 using Infra.Properties;
 
@@ -503,12 +502,14 @@ namespace Infra.Formy
         /// </summary>
         public void RejestrujKontrolke()
         {
+            InfraFormExtender.Rejestruj(this);
         }
         /// <summary>
         /// Usuwa pole z formularza walidacji pól
         /// </summary>
         public void WyrejestrujKontrolke()
         {
+            InfraFormExtender.Wyrejestruj(this);
         }
         #endregion Funkcje wymagane formularzem walidacji pol formularza
 

@@ -404,12 +404,14 @@ namespace Infra.Formy
         /// </summary>
         public void RejestrujKontrolke()
         {
+            InfraFormExtender.Rejestruj(this);
         }
         /// <summary>
         /// Usuwa pole z formularza walidacji pol
         /// </summary>
         public void WyrejestrujKontrolke()
         {
+            InfraFormExtender.Wyrejestruj(this);
         }
         #endregion Funkcje wymagane formularzem walidacji pol formularza
 
