@@ -463,13 +463,17 @@ namespace Infra.Formy
             }
             catch
             {
-                // Any exception during the checks is reported as a required-field error. This icon
-                // is set even when _WyswietlajBledy is false, and errorProviderText stays empty.
+                // Any exception during the checks is reported as a required-field error; the icon
+                // shows only while errors are shown, as in the other branches.
                 _ClearErrors();
 
                 string err = "Pole " + _NazwaPola + " jest wymagane!";
-                erpShowRequired.SetError(this, err);
+                if (bledy)
+                {
+                    erpShowRequired.SetError(this, err);
+                }
                 ikona = erpShowRequired.Icon;
+                errorProviderText = err;
 
                 return false;
             }
