@@ -3,6 +3,7 @@ namespace Infra.Formy
     using System;
     using System.Windows.Forms;
     using System.Drawing;
+    using System.ComponentModel;
 
     /// <summary>
     /// Klasa s³u¿y do nadawania DataGridowi mo¿liwoœci
@@ -93,21 +94,25 @@ namespace Infra.Formy
         {
             Point point = new Point(e.X, e.Y);
             DataGrid.HitTestInfo info = dataGrid.HitTest(point);
-            // A missing style is created so the grid has a style to reorder.
+            // A missing style is created and its columns are bound to the grid's data, so a header
+            // click can sort them and the drag can reorder them.
             DataGridTableStyle styl = dataGrid.TableStyles[mapName];
             if(styl == null)
             {
                 styl = new DataGridTableStyle();
                 styl.MappingName = mapName;
                 dataGrid.TableStyles.Add(styl);
+                PropertyDescriptorCollection pola = ((CurrencyManager)dataGrid.BindingContext[dataGrid.DataSource, dataGrid.DataMember]).GetItemProperties();
+                foreach (DataGridColumnStyle kolumna in styl.GridColumnStyles)
+                {
+                    kolumna.PropertyDescriptor = pola.Find(kolumna.MappingName, false);
+                }
             }
             
             if (e.Button == MouseButtons.Left)
             {
                 if (info.Type == DataGrid.HitTestType.ColumnHeader)
                 {
-                    // A freshly created style has no column styles, so indexing here fails until
-                    // columns are defined.
                     DataGridColumnStyle dc = styl.GridColumnStyles[info.Column];                    
                     dcStyle = styl.GridColumnStyles[info.Column];
                     firstColIndex = styl.GridColumnStyles.IndexOf(dc);
@@ -129,14 +134,14 @@ namespace Infra.Formy
                     DataGridTableStyle styl = dataGrid.TableStyles[mapName];
 
 
-                // Releasing outside a header reuses the previous lastColIndex as the target.
+                // Only a release over a header reorders; elsewhere the drag is dropped.
                 if (info.Type == DataGrid.HitTestType.ColumnHeader)
                 {
                     DataGridColumnStyle dc = styl.GridColumnStyles[info.Column];
                     dcStyle = styl.GridColumnStyles[info.Column];
                     lastColIndex = styl.GridColumnStyles.IndexOf(dc);
+                    ReshuffleColumns(firstColIndex, lastColIndex);
                 }
-                ReshuffleColumns(firstColIndex, lastColIndex);
                 
                 dataGrid.Cursor = Cursors.Default;
             }
