@@ -17,7 +17,7 @@ public class FiltrTests
         tabela.Columns.Add("Nazwa", typeof(string));
         tabela.Columns.Add("Cena", typeof(decimal));
         tabela.Columns.Add("Ukryta", typeof(int));
-        for (int i = 0; i < 60; i++)
+        for (int i = 0; i < 100; i++)
         {
             tabela.Rows.Add((i % 2 == 0 ? "Ananas " : "Banan ") + i, 5m + i, i % 3);
         }
