@@ -72,19 +72,16 @@ namespace C1.Win.C1FlexGrid
         public string Caption
         {
             get { return kolumna == null ? "" : kolumna.HeaderText; }
-            set { kolumna.HeaderText = value; }
         }
 
         public bool Visible
         {
             get { return kolumna == null ? grid.RowHeadersVisible : kolumna.Visible; }
-            set { kolumna.Visible = value; }
         }
 
         public int WidthDisplay
         {
             get { return kolumna == null ? grid.RowHeadersWidth : kolumna.Width; }
-            set { kolumna.Width = value; }
         }
 
         public Type DataType
@@ -95,7 +92,6 @@ namespace C1.Win.C1FlexGrid
         public string Format
         {
             get { return kolumna == null ? "" : kolumna.DefaultCellStyle.Format; }
-            set { kolumna.DefaultCellStyle.Format = value; }
         }
 
         public override bool Equals(object obj)

@@ -65,7 +65,7 @@ namespace C1.Win.C1Input
             przyciskRozwijania.Width = 18;
             przyciskRozwijania.TabStop = false;
             przyciskRozwijania.Cursor = Cursors.Default;
-            przyciskRozwijania.Click += delegate { OpenDropDown(); };
+            przyciskRozwijania.Click += delegate { OtworzListe(); };
             Controls.Add(przyciskRozwijania);
 
             Button ok = new Button();
@@ -96,7 +96,7 @@ namespace C1.Win.C1Input
         /// <summary>
         /// Raises DropDownOpened, then shows the calculator under the box, started from Value.
         /// </summary>
-        public void OpenDropDown()
+        private void OtworzListe()
         {
             if (DropDownOpened != null)
             {
