@@ -39,6 +39,10 @@ public class InfraTextBoxTests
             Assert.False(t._IsOk());
             Assert.Equal("", Blad(t, "erpShowInfo"));
             Assert.Equal("Pole Nazwisko jest wymagane!", Blad(t, "erpShowRequired"));
+
+            t.ReadOnly = true;
+            Assert.True(Pomoc.Klawisz(t, Keys.A).SuppressKeyPress);
+            Assert.True(Pomoc.Znak(t, 'a').Handled);
         }
     }
 
