@@ -7,11 +7,6 @@ using Xunit;
 
 public class InfraNumericEditTests
 {
-    private static string Blad(InfraNumericEdit n, string dostawca)
-    {
-        return Pomoc.Pole<ErrorProvider>(n, dostawca).GetError(n);
-    }
-
     [Fact]
     public void WalidacjaWymaganegoZeraIWlasnej()
     {
@@ -23,7 +18,7 @@ public class InfraNumericEditTests
         {
             Color tlo = n.BackColor;
             Assert.False(n._IsOk());
-            Assert.Equal("Pole Kwota jest wymagane!", Blad(n, "erpShowRequired"));
+            Assert.Equal("Pole Kwota jest wymagane!", Pomoc.Blad(n, "erpShowRequired"));
             Assert.Equal(Color.Pink, n.BackColor);
 
             n.Value = 0m;
@@ -35,10 +30,10 @@ public class InfraNumericEditTests
             n.Value = 5m;
             komunikat = "Za mało";
             Assert.False(n._IsOk());
-            Assert.Equal("Za mało", Blad(n, "erpShowError"));
+            Assert.Equal("Za mało", Pomoc.Blad(n, "erpShowError"));
             krytyczny = false;
             Assert.True(n._IsOk());
-            Assert.Equal("Za mało", Blad(n, "erpShowInfo"));
+            Assert.Equal("Za mało", Pomoc.Blad(n, "erpShowInfo"));
         }
     }
 
@@ -65,13 +60,13 @@ public class InfraNumericEditTests
         {
             n.Text = "abc";
             Assert.False(n._IsOk());
-            Assert.Equal("", Blad(n, "erpShowRequired"));
+            Assert.Equal("", Pomoc.Blad(n, "erpShowRequired"));
             Assert.Equal("Rabat : Pole Rabat jest wymagane!", n._GetDialogBoxErrorMessage());
 
             n._Wymagane = true;
             n.Text = "";
             Assert.False(n._IsOk());
-            Assert.Equal("", Blad(n, "erpShowRequired"));
+            Assert.Equal("", Pomoc.Blad(n, "erpShowRequired"));
         }
     }
 

@@ -5,11 +5,6 @@ using Xunit;
 
 public class InfraTextBoxTests
 {
-    private static string Blad(InfraTextBox t, string dostawca)
-    {
-        return Pomoc.Pole<ErrorProvider>(t, dostawca).GetError(t);
-    }
-
     [Fact]
     public void WalidacjaPolaWymaganegoIWlasnej()
     {
@@ -20,25 +15,25 @@ public class InfraTextBoxTests
         using (Pomoc.Pokaz(t))
         {
             Assert.False(t._IsOk());
-            Assert.Equal("Pole Nazwisko jest wymagane!", Blad(t, "erpShowRequired"));
+            Assert.Equal("Pole Nazwisko jest wymagane!", Pomoc.Blad(t, "erpShowRequired"));
             Assert.Null(t.NullText);
 
             t.Text = "Kowalski";
             komunikat = "Nazwisko zajęte";
             Assert.False(t._IsOk());
-            Assert.Equal("Nazwisko zajęte", Blad(t, "erpShowError"));
+            Assert.Equal("Nazwisko zajęte", Pomoc.Blad(t, "erpShowError"));
             Assert.Equal("Nazwisko : Nazwisko zajęte", t._GetDialogBoxErrorMessage());
 
             krytyczny = false;
             Assert.True(t._IsOk());
-            Assert.Equal("Nazwisko zajęte", Blad(t, "erpShowInfo"));
+            Assert.Equal("Nazwisko zajęte", Pomoc.Blad(t, "erpShowInfo"));
             Assert.Same(Pomoc.Pole<ErrorProvider>(t, "erpShowInfo").Icon, t.DajIkoneBledu());
             Assert.Equal("Kowalski", t.NullText);
 
             t.Text = "";
             Assert.False(t._IsOk());
-            Assert.Equal("", Blad(t, "erpShowInfo"));
-            Assert.Equal("Pole Nazwisko jest wymagane!", Blad(t, "erpShowRequired"));
+            Assert.Equal("", Pomoc.Blad(t, "erpShowInfo"));
+            Assert.Equal("Pole Nazwisko jest wymagane!", Pomoc.Blad(t, "erpShowRequired"));
 
             t.ReadOnly = true;
             Assert.True(Pomoc.Klawisz(t, Keys.A).SuppressKeyPress);

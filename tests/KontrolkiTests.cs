@@ -66,11 +66,6 @@ public class FabrykaDataGridPlusTests
 
 public class InfraComboTests
 {
-    private static string Blad(InfraCombo c, string dostawca)
-    {
-        return Pomoc.Pole<ErrorProvider>(c, dostawca).GetError(c);
-    }
-
     [Fact]
     public void WalidacjaWymaganegoPrzedWlasnaIIkonyBledow()
     {
@@ -85,15 +80,15 @@ public class InfraComboTests
             wywolania = 0;
             Assert.False(c._IsOk());
             Assert.Equal(0, wywolania);
-            Assert.Equal("To pole jest wymagane!", Blad(c, "erpShowRequired"));
+            Assert.Equal("To pole jest wymagane!", Pomoc.Blad(c, "erpShowRequired"));
             Assert.Equal("Miasto : To pole jest wymagane!", c._GetDialogBoxErrorMessage());
 
             c.Text = "Gdańsk";
-            Assert.Equal("Spoza listy", Blad(c, "erpShowError"));
+            Assert.Equal("Spoza listy", Pomoc.Blad(c, "erpShowError"));
             Assert.Same(Pomoc.Pole<ErrorProvider>(c, "erpShowError").Icon, c.DajIkoneBledu());
             krytyczny = false;
             Assert.True(c._IsOk());
-            Assert.Equal("Spoza listy", Blad(c, "erpShowInfo"));
+            Assert.Equal("Spoza listy", Pomoc.Blad(c, "erpShowInfo"));
         }
     }
 
@@ -250,12 +245,12 @@ public class InfraDopisywanieTextBoxTests
         using (Pomoc.Pokaz(d, inne))
         {
             Pomoc.Przejdz(d.PoleTekstowe, inne);
-            Assert.Equal("To pole jest wymagane", Pomoc.Pole<ErrorProvider>(d, "erpWymagany").GetError(d));
+            Assert.Equal("To pole jest wymagane", Pomoc.Blad(d, "erpWymagany"));
 
             d.Text = "X";
             Assert.False(d._IsOk());
-            Assert.Equal("Nieznany", Pomoc.Pole<ErrorProvider>(d, "erpBlad").GetError(d));
-            Assert.Equal("", Pomoc.Pole<ErrorProvider>(d, "erpWymagany").GetError(d));
+            Assert.Equal("Nieznany", Pomoc.Blad(d, "erpBlad"));
+            Assert.Equal("", Pomoc.Blad(d, "erpWymagany"));
             krytyczny = false;
             Assert.True(d._IsOk());
             Assert.Same(Pomoc.Pole<ErrorProvider>(d, "erpInfo").Icon, d.DajIkoneBledu());

@@ -57,6 +57,12 @@ internal static class Pomoc
         throw new MissingFieldException(nazwa);
     }
 
+    /// <summary>The error that the control's error provider of that name shows.</summary>
+    public static string Blad(Control c, string dostawca)
+    {
+        return Pole<ErrorProvider>(c, dostawca).GetError(c);
+    }
+
     /// <summary>Moves the focus from one control to another, raising Leave as a user does.</summary>
     public static void Przejdz(Control z, Control na)
     {

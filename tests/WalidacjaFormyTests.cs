@@ -21,8 +21,8 @@ public class WalidacjaFormyTests
             Assert.Equal(new[] { "Imię : Pole Imię jest wymagane!", "Kontrahent : To pole jest wymagane" },
                 bledy.ConvertAll(b => b.text).ToArray());
             Assert.All(bledy, b => Assert.NotNull(b.ikona));
-            Assert.Equal("Pole Imię jest wymagane!", Pomoc.Pole<ErrorProvider>(imie, "erpShowRequired").GetError(imie));
-            Assert.Equal("To pole jest wymagane", Pomoc.Pole<ErrorProvider>(kontrahent, "erpWymagany").GetError(kontrahent));
+            Assert.Equal("Pole Imię jest wymagane!", Pomoc.Blad(imie, "erpShowRequired"));
+            Assert.Equal("To pole jest wymagane", Pomoc.Blad(kontrahent, "erpWymagany"));
 
             imie.Text = "Jan";
             kontrahent.Text = "ABCD";
