@@ -92,6 +92,8 @@ namespace Infra.Formy
 
         private void dataGrid_MouseDown(object sender, MouseEventArgs e)
         {
+            // A grid without data has no columns to reorder yet.
+            if (dataGrid.DataSource == null) return;
             Point point = new Point(e.X, e.Y);
             DataGrid.HitTestInfo info = dataGrid.HitTest(point);
             // A missing style is created and its columns are bound to the grid's data, so a header

@@ -198,9 +198,10 @@ namespace Infra.Formy
             btnSzukaj.Font = new System.Drawing.Font(btnSzukaj.Font.FontFamily,6.75f,btnSzukaj.Font.Style,btnSzukaj.Font.Unit,btnSzukaj.Font.GdiCharSet,btnSzukaj.Font.GdiVerticalFont);
             KeyDown += new KeyEventHandler(btnSzukaj_KeyDown);
             btnSzukaj.Parent = this;
-            // Places the button near the right edge of the control. It is moved with the control
-            // because its Anchor is Top and Right.
+            // Places the button near the right edge of the control and keeps it there when the
+            // control's size changes.
             btnSzukaj.Left = Size.Width - 45;
+            SizeChanged += new EventHandler(InfraCombo_SizeChanged);
             btnSzukaj.Top = 1;
             btnSzukaj.BringToFront();
             // _pierwszaWartosc is still -1 here unless its field default is changed, so this line
@@ -411,6 +412,11 @@ namespace Infra.Formy
             _ClearErrors();
             _IsOk();
 
+        }
+
+        private void InfraCombo_SizeChanged(object sender, EventArgs e)
+        {
+            btnSzukaj.Left = Size.Width - 45;
         }
 
         private bool _btnszukajvisible = false;

@@ -466,9 +466,8 @@ namespace Infra.Formy
             if (e.KeyCode == Keys.F5)
             {
                 // F5 runs a search only under the same conditions in which the button could be
-                // used: not read-only, control enabled and Szukaj panel visible. btnSzukaj.Enabled
-                // itself is not checked here.
-                if ((!ReadOnly) && (this.Enabled) && (pnlSzukaj.Visible))
+                // used: not read-only, control enabled, Szukaj panel visible and button enabled.
+                if ((!ReadOnly) && (this.Enabled) && (pnlSzukaj.Visible) && (btnSzukaj.Enabled))
                     btnSzukaj_Click(btnSzukaj, System.EventArgs.Empty);
             }                
         }

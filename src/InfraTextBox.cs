@@ -241,10 +241,13 @@ namespace Infra.Formy
             {
                 string err = "Pole " + _NazwaPola + " jest wymagane!";
 
-                erpShowError.SetError(this, "");
-                erpShowInfo.SetError(this, "");
-                erpShowRequired.SetError(this, err);
-                ikona = erpShowRequired.Icon;
+                if (bledy)
+                {
+                    erpShowError.SetError(this, "");
+                    erpShowInfo.SetError(this, "");
+                    erpShowRequired.SetError(this, err);
+                    ikona = erpShowRequired.Icon;
+                }
                 errorProviderText = err;
 
                 return false;

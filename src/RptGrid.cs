@@ -372,9 +372,9 @@ namespace Infra.Formy
             PoleWzorLiniaSuma.Visible = false;
             PoleWzorSuma.Visible = false;
 
-            // The footer shows the legend and the filter text, so it is hidden only when neither
-            // is needed.
-            if (!PokazacLegende && !daneFiltra.JestFiltr)
+            // The footer shows the sums, the legend and the filter text, so it is hidden only when
+            // none of them is needed.
+            if (!PokazacSume && !PokazacLegende && !daneFiltra.JestFiltr)
             {
                 rptGridRep.Sections[SectionTypeEnum.Footer].Visible = false;
             }

@@ -42,6 +42,18 @@ public class InfraTextBoxTests
     }
 
     [Fact]
+    public void BezWyswietlaniaBledowPustePoleWymaganeBezIkonyZKomunikatem()
+    {
+        InfraTextBox t = new InfraTextBox { _NazwaPola = "Imię", _WyswietlajBledy = false };
+        using (Pomoc.Pokaz(t))
+        {
+            Assert.False(t._IsOk());
+            Assert.Equal("", Pomoc.Blad(t, "erpShowRequired"));
+            Assert.Equal("Imię : Pole Imię jest wymagane!", t._GetDialogBoxErrorMessage());
+        }
+    }
+
+    [Fact]
     public void MaskaInfraPrzyjmujeTylkoPasujacyTekst()
     {
         InfraTextBox t = new InfraTextBox { _NazwaPola = "Rejestracja", _MaskaINFRA = true, EditMask = "!AA-9999", _ErrorText = "Zła wartość 'VALUE'" };

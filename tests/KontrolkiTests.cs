@@ -49,6 +49,21 @@ public class FabrykaDataGridPlusTests
     }
 
     [Fact]
+    public void KlikniecieGridaBezDanychNieSzkodziPozniejszemuPrzeciaganiu()
+    {
+        DataGrid grid = Grid();
+        object osoby = grid.DataSource;
+        grid.DataSource = null;
+        using (Pomoc.Pokaz(grid))
+        {
+            Przeciagnij(grid, new Point(20, 5), new Point(20, 5));
+            grid.DataSource = osoby;
+            Przeciagnij(grid, Naglowek(grid, 2), Naglowek(grid, 0));
+            Assert.Equal("Miasto,Imie,Nazwisko", Kolejnosc(grid));
+        }
+    }
+
+    [Fact]
     public void PuszczeniePozaNaglowkiemNieZmieniaKolejnosci()
     {
         DataGrid grid = Grid();
@@ -172,6 +187,9 @@ public class InfraComboTests
             c.ReadOnly = true;
             Pomoc.Klawisz(c, Keys.F5);
             Assert.Equal(2, szukania);
+
+            c.Width = 200;
+            Assert.Equal(200 - 45, szukaj.Left);
         }
     }
 }
@@ -201,6 +219,9 @@ public class InfraDopisywanieTextBoxTests
             d.SzukajWidoczny = false;
             Pomoc.Klawisz(d.PoleTekstowe, Keys.F5);
             d.SzukajWidoczny = true;
+            d.SzukajWlaczony = false;
+            Pomoc.Klawisz(d.PoleTekstowe, Keys.F5);
+            d.SzukajWlaczony = true;
             d.ReadOnly = true;
             Pomoc.Klawisz(d.PoleTekstowe, Keys.F5);
             Assert.Equal("TTDSS", zdarzenia);

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Preview;
@@ -48,12 +52,43 @@ public class WydrukTests
         Assert.NotNull(okno);
     }
 
-    private static int Strony(PrintDocument dokument)
+    private static PreviewPageInfo[] Strony(PrintDocument dokument)
     {
         PreviewPrintController podglad = new PreviewPrintController();
         dokument.PrintController = podglad;
         dokument.Print();
-        return podglad.GetPreviewPageInfo().Length;
+        return podglad.GetPreviewPageInfo();
+    }
+
+    /// <summary>
+    /// Prints to the default queue, PDF (cups-pdf, which writes to ~/PDF), and reads back each page
+    /// of the PDF it writes with pdftotext: whether it is landscape, and its words.
+    /// </summary>
+    private static List<Tuple<bool, string>> DrukujDoPdf(DrukowanieGrida wydruk)
+    {
+        DirectoryInfo katalog = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"));
+        HashSet<string> byly = new HashSet<string>(katalog.Exists ? katalog.GetFiles("*.pdf").Select(f => f.Name) : new string[0]);
+        wydruk.DrukujGrid(new PrinterSettings());
+        for (int i = 0; i < 120; i++)
+        {
+            System.Threading.Thread.Sleep(500);
+            katalog.Refresh();
+            FileInfo plik = katalog.Exists ? katalog.GetFiles("*.pdf").FirstOrDefault(f => !byly.Contains(f.Name)) : null;
+            if (plik == null)
+            {
+                continue;
+            }
+            Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "-bbox \"" + plik.FullName + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+            string wynik = pdftotext.StandardOutput.ReadToEnd();
+            pdftotext.WaitForExit();
+            if (pdftotext.ExitCode == 0)
+            {
+                return wynik.Split(new[] { "<page " }, StringSplitOptions.None).Skip(1).Select(strona => Tuple.Create(
+                    double.Parse(Regex.Match(strona, "width=\"([0-9.]+)").Groups[1].Value, CultureInfo.InvariantCulture) > double.Parse(Regex.Match(strona, "height=\"([0-9.]+)").Groups[1].Value, CultureInfo.InvariantCulture),
+                    WebUtility.HtmlDecode(string.Join(" ", Regex.Matches(strona, ">([^<]*)</word>").Cast<Match>().Select(m => m.Groups[1].Value))))).ToList();
+            }
+        }
+        throw new TimeoutException("Brak pliku PDF w " + katalog.FullName);
     }
 
     [Fact]
@@ -67,7 +102,7 @@ public class WydrukTests
         {
             Assert.Equal("Podgląd wydruku", okno.Text);
             PrintDocument dokument = okno.Controls.OfType<C1PrintPreviewControl>().Single().Document;
-            Assert.Equal(2, Strony(dokument));
+            Assert.Equal(2, Strony(dokument).Length);
         });
         C1Report raport = Raport(wydruk);
         Field wzor = raport.Fields["lblWzorNaglowekKolumna"];
@@ -79,25 +114,62 @@ public class WydrukTests
     }
 
     [Fact]
-    public void DrukGridaDoPlikuPoziomo()
+    public void DrukGridaNaDrukarceTekstWierszeSumyIStrony()
     {
         BindingSource dane = new BindingSource();
         C1FlexGrid grid = FiltrTests.Grid(dane);
-        string plik = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ps");
-        DrukowanieGrida wydruk = new DrukowanieGrida(grid, dane, OrientationEnum.Landscape) { Tytul = "Towary" };
-        wydruk.DrukujGrid(new PrinterSettings { PrintToFile = true, PrintFileName = plik });
+        DrukowanieGrida wydruk = new DrukowanieGrida(grid, dane, OrientationEnum.Portrait, new Dictionary<Column, object> { { grid.Cols[2], 5450m } }) { Tytul = "Towary" };
 
-        string[] postscript = File.ReadAllLines(plik);
-        File.Delete(plik);
-        Assert.True(int.Parse(postscript.Single(l => l.StartsWith("%%Pages:")).Substring(8)) > 1);
-        string[] papier = postscript.Single(l => l.StartsWith("%%DocumentMedia:")).Split(' ');
-        Assert.True(int.Parse(papier[2]) > int.Parse(papier[3]));
+        List<Tuple<bool, string>> strony = DrukujDoPdf(wydruk);
+
+        Assert.Equal(3, strony.Count);
+        Assert.All(strony, s => Assert.False(s.Item1));
+        Assert.Contains("Towary Nazwa towaru Cena", strony[0].Item2);
+        string tekst = string.Join(" ", strony.Select(s => s.Item2));
+        for (int i = 0; i < 100; i++)
+        {
+            Assert.Contains((i % 2 == 0 ? "Ananas " : "Banan ") + i + " " + (5 + i) + " ", tekst);
+        }
+        Assert.Contains("Razem: " + 5450m, strony[2].Item2);
+        Assert.Equal(new[] { "Strona 1", "Strona 2", "Strona 3" }, strony.Select(s => Regex.Match(s.Item2, "Strona [0-9]+").Value));
+        grid.FindForm().Dispose();
+    }
+
+    [Fact]
+    public void DrukGridaPoziomoNaPoziomychStronachZCalymFiltrem()
+    {
+        BindingSource dane = new BindingSource();
+        C1FlexGrid grid = FiltrTests.Grid(dane);
+        dane.Filter = "Nazwa LIKE 'A%' AND Cena > 10 AND Cena < 90 AND Cena <> 25";
+        DrukowanieGrida wydruk = new DrukowanieGrida(grid, dane, OrientationEnum.Landscape) { Tytul = "Towary" };
+
+        List<Tuple<bool, string>> strony = DrukujDoPdf(wydruk);
+
+        Assert.True(strony.Count > 1);
+        Assert.All(strony, s => Assert.True(s.Item1));
+        Assert.Equal(Enumerable.Range(1, strony.Count).Select(i => "Strona " + i), strony.Select(s => Regex.Match(s.Item2, "Strona [0-9]+").Value));
+        Assert.EndsWith("oraz Cena <> 25 Strona " + strony.Count, strony.Last().Item2);
 
         C1Report raport = Raport(wydruk);
         Assert.Equal(13953.0, raport.Layout.Width);
         Assert.Equal(13953.0, raport.Fields["lblTytul"].Width);
         Assert.Equal(13953.0, raport.Fields["rptWierszSuma"].Subreport.Fields["lnSumaSkrajPrawo"].Left);
         Assert.Equal(13953.0, Kolumny(raport).Sum(f => f.Width), 6);
+        grid.FindForm().Dispose();
+    }
+
+    [Fact]
+    public void PodgladPoziomegoWydrukuNaPoziomychStronach()
+    {
+        BindingSource dane = new BindingSource();
+        C1FlexGrid grid = FiltrTests.Grid(dane);
+        DrukowanieGrida wydruk = new DrukowanieGrida(grid, dane, OrientationEnum.Landscape);
+        Modalnie(wydruk.PokazPodgladWydruku, okno =>
+        {
+            PreviewPageInfo[] strony = Strony(okno.Controls.OfType<C1PrintPreviewControl>().Single().Document);
+            Assert.Equal(4, strony.Length);
+            Assert.All(strony, s => Assert.True(s.Image.Width > s.Image.Height));
+        });
         grid.FindForm().Dispose();
     }
 
@@ -118,14 +190,20 @@ public class WydrukTests
     }
 
     [Fact]
-    public void WierszSumTylkoZSumamiAStopkaTylkoZLegendaLubFiltrem()
+    public void WierszSumTylkoZSumamiAStopkaZSumamiLegendaLubFiltrem()
     {
         BindingSource dane = new BindingSource();
         C1FlexGrid grid = FiltrTests.Grid(dane);
         PrinterSettings doPliku = new PrinterSettings { PrintToFile = true, PrintFileName = Path.GetTempFileName() };
 
-        C1Report bezSum = Raport(new DrukowanieGrida(grid, dane, OrientationEnum.Portrait, new Dictionary<Column, object>()));
+        DrukowanieGrida wydrukBezSum = new DrukowanieGrida(grid, dane, OrientationEnum.Portrait, new Dictionary<Column, object>());
+        C1Report bezSum = Raport(wydrukBezSum);
         Assert.False(bezSum.Fields["rptWierszSuma"].Visible);
+        wydrukBezSum.DrukujGrid(doPliku);
+        Assert.False(bezSum.Sections[SectionTypeEnum.Footer].Visible);
+        wydrukBezSum.Legenda = "Ceny w złotych";
+        wydrukBezSum.DrukujGrid(doPliku);
+        Assert.True(bezSum.Sections[SectionTypeEnum.Footer].Visible);
 
         Dictionary<Column, object> sumy = new Dictionary<Column, object> { { grid.Cols[2], 123.5m } };
         DrukowanieGrida wydruk = new DrukowanieGrida(grid, dane, OrientationEnum.Portrait, sumy);
@@ -134,11 +212,7 @@ public class WydrukTests
         Assert.Equal(new object[] { 123.5m }, raport.Fields["rptWierszSuma"].Subreport.Fields.Cast<Field>().Where(f => f.Value != null).Select(f => f.Value));
 
         wydruk.DrukujGrid(doPliku);
-        Assert.False(raport.Sections[SectionTypeEnum.Footer].Visible);
-        wydruk.Legenda = "Ceny w złotych";
-        wydruk.DrukujGrid(doPliku);
         Assert.True(raport.Sections[SectionTypeEnum.Footer].Visible);
-        wydruk.Legenda = "";
         dane.Filter = "Cena > 10";
         wydruk = new DrukowanieGrida(grid, dane);
         wydruk.DrukujGrid(doPliku);
@@ -158,8 +232,8 @@ public class WydrukTests
         Modalnie(raport.DrukujRaport, okno =>
         {
             Assert.Equal("Raport testowy", okno.Text);
-            Assert.Same(raport.Document, ((PrintPreviewDialog)okno).Document);
-            Assert.Equal(1, Strony(raport.Document));
+            Assert.Same(raport.Document, ((C1PrintPreviewForm)okno).Document);
+            Assert.Single(Strony(raport.Document));
         });
         Assert.Equal("Zakład Usług Różnych", raport.Fields["Firma1"].Text);
         Assert.Equal("ul. Przykładowa 1 ", raport.Fields["Adres1"].Text);

@@ -1,6 +1,6 @@
 // Stand-in for the ComponentOne C1Preview library (C1.Win.C1Preview), which no registry serves here:
-// the preview form and control hand on to the framework's PrintPreviewDialog and PrintPreviewControl,
-// with only the members the project sets.
+// the preview form and control hand on to the framework's PrintPreviewControl, with only the members
+// the project sets.
 using System;
 using System.ComponentModel;
 using System.Drawing.Printing;
@@ -69,13 +69,32 @@ namespace C1.Win.C1Preview
                 okno.Document = Document;
                 if (okno.ShowDialog(this) == DialogResult.OK)
                 {
+                    // Mono's preview leaves its own controller on the document: the printer's is set back.
+                    Document.PrintController = new StandardPrintController();
                     Document.Print();
                 }
             }
         }
     }
 
-    public class C1PrintPreviewForm : PrintPreviewDialog
+    /// <summary>
+    /// A window around the preview control, whose Drukuj prints (Mono's PrintPreviewDialog does not).
+    /// </summary>
+    public class C1PrintPreviewForm : Form
     {
+        private C1PrintPreviewControl podglad = new C1PrintPreviewControl();
+
+        public C1PrintPreviewForm()
+        {
+            Size = new System.Drawing.Size(800, 600);
+            podglad.Dock = DockStyle.Fill;
+            Controls.Add(podglad);
+        }
+
+        public PrintDocument Document
+        {
+            get { return podglad.Document; }
+            set { podglad.Document = value; }
+        }
     }
 }

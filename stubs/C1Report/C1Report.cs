@@ -111,6 +111,7 @@ namespace C1.Win.C1Report
         internal bool Linia;
         internal float Rozmiar = 9f;
         internal bool Pogrubienie;
+        internal bool Rosnie;
 
         public object Clone()
         {
@@ -162,8 +163,8 @@ namespace C1.Win.C1Report
         /// <summary>
         /// The stand-in's XML: &lt;Report&gt;&lt;Layout Width Orientation/&gt;&lt;Section Type Height
         /// Visible&gt; with &lt;Field&gt; and &lt;Line&gt; elements (Name Text Left Top Width Height
-        /// Visible Calculated Format CheckBox Align FontSize Bold), a subreport as a &lt;Report&gt; in
-        /// its field.
+        /// Visible Calculated Format CheckBox Align FontSize Bold CanGrow), a subreport as a
+        /// &lt;Report&gt; in its field.
         /// </summary>
         public string ReportDefinition
         {
@@ -228,6 +229,7 @@ namespace C1.Win.C1Report
                     f.Align = (FieldAlignEnum)Enum.Parse(typeof(FieldAlignEnum), Tekst(e, "Align", "LeftMiddle"));
                     f.Rozmiar = (float)Liczba(e, "FontSize", 9);
                     f.Pogrubienie = Tekst(e, "Bold", "false") == "true";
+                    f.Rosnie = Tekst(e, "CanGrow", "false") == "true";
                     XmlElement podraport = e["Report"];
                     if (podraport != null)
                     {
@@ -258,6 +260,7 @@ namespace C1.Win.C1Report
             private const float TwipyNaSetneCala = 14.4f;
 
             private C1Report raport;
+            private float twipyNaJednostke;
             private IList rekordy;
             private int nastepnyRekord;
             private int strona;
@@ -273,30 +276,55 @@ namespace C1.Win.C1Report
                 rekordy = zrodlo is IListSource ? ((IListSource)zrodlo).GetList() : (zrodlo as IList ?? new object[0]);
                 nastepnyRekord = 0;
                 strona = 0;
-                DefaultPageSettings.Landscape = raport.Layout.Orientation == OrientationEnum.Landscape;
+                Obroc(DefaultPageSettings);
                 base.OnBeginPrint(e);
             }
 
             protected override void OnQueryPageSettings(QueryPageSettingsEventArgs e)
             {
-                e.PageSettings.Landscape = raport.Layout.Orientation == OrientationEnum.Landscape;
+                Obroc(e.PageSettings);
                 base.OnQueryPageSettings(e);
+            }
+
+            /// <summary>
+            /// Mono's preview draws each page on the paper as it stands, and its printer turns only
+            /// the first page of a landscape job, so a landscape report gets the paper turned instead
+            /// of the landscape flag.
+            /// </summary>
+            private void Obroc(PageSettings ustawienia)
+            {
+                PaperSize papier = ustawienia.PaperSize;
+                ustawienia.Landscape = false;
+                if ((raport.Layout.Orientation == OrientationEnum.Landscape) == (papier.Width < papier.Height))
+                {
+                    ustawienia.PaperSize = new PaperSize(papier.PaperName, papier.Height, papier.Width);
+                }
             }
 
             protected override void OnPrintPage(PrintPageEventArgs e)
             {
                 base.OnPrintPage(e);
                 strona++;
-                Rectangle obszar = e.MarginBounds;
+                twipyNaJednostke = TwipyNaSetneCala;
+                if (!PrintController.IsPreview)
+                {
+                    // Mono's printer places text in points but lines in hundredths of an inch, so
+                    // the printed page is drawn in points.
+                    e.Graphics.PageUnit = GraphicsUnit.Point;
+                    twipyNaJednostke = 20f;
+                }
+                float skala = TwipyNaSetneCala / twipyNaJednostke;
+                Rectangle margines = e.MarginBounds;
+                RectangleF obszar = new RectangleF(margines.Left * skala, margines.Top * skala, margines.Width * skala, margines.Height * skala);
                 double y = 0;
-                double dol = obszar.Height * TwipyNaSetneCala - Wysokosc(SectionTypeEnum.PageFooter);
+                double dol = obszar.Height * twipyNaJednostke - Wysokosc(e.Graphics, SectionTypeEnum.PageFooter);
                 if (strona == 1)
                 {
                     y = RysujSekcje(e.Graphics, obszar, SectionTypeEnum.Header, y, null);
                 }
                 y = RysujSekcje(e.Graphics, obszar, SectionTypeEnum.PageHeader, y, null);
 
-                double wiersz = Wysokosc(SectionTypeEnum.Detail);
+                double wiersz = Wysokosc(e.Graphics, SectionTypeEnum.Detail);
                 bool pierwszy = true;
                 while (nastepnyRekord < rekordy.Count && (pierwszy || y + wiersz <= dol))
                 {
@@ -304,7 +332,7 @@ namespace C1.Win.C1Report
                     pierwszy = false;
                 }
 
-                bool koniec = nastepnyRekord >= rekordy.Count && (pierwszy || y + Wysokosc(SectionTypeEnum.Footer) <= dol);
+                bool koniec = nastepnyRekord >= rekordy.Count && (pierwszy || y + Wysokosc(e.Graphics, SectionTypeEnum.Footer) <= dol);
                 if (koniec)
                 {
                     RysujSekcje(e.Graphics, obszar, SectionTypeEnum.Footer, y, null);
@@ -313,14 +341,47 @@ namespace C1.Win.C1Report
                 e.HasMorePages = !koniec;
             }
 
-            private double Wysokosc(SectionTypeEnum typ)
+            /// <summary>The section's height in twips, grown to the fields that grow with their text.</summary>
+            private double Wysokosc(Graphics g, SectionTypeEnum typ)
             {
                 Section sekcja = raport.Sections[typ];
-                return sekcja.Visible ? sekcja.Height : 0;
+                if (!sekcja.Visible)
+                {
+                    return 0;
+                }
+                double wysokosc = sekcja.Height;
+                foreach (Field f in raport.Fields)
+                {
+                    if (f.Sekcja == typ && f.Visible && f.Rosnie)
+                    {
+                        wysokosc = Math.Max(wysokosc, f.Top + WysokoscPola(g, f));
+                    }
+                }
+                return wysokosc;
+            }
+
+            /// <summary>The field's height in twips, grown to its text where it can grow.</summary>
+            private double WysokoscPola(Graphics g, Field f)
+            {
+                if (!f.Rosnie)
+                {
+                    return f.Height;
+                }
+                using (Font czcionka = Czcionka(f))
+                {
+                    SizeF tekst = g.MeasureString(f.Text, czcionka, (int)(f.Width / twipyNaJednostke));
+                    return Math.Max(f.Height, Math.Ceiling(tekst.Height) * twipyNaJednostke);
+                }
+            }
+
+            /// <summary>The field's font sized in page units, so that its text keeps to the field on the printer as in the preview.</summary>
+            private Font Czcionka(Field f)
+            {
+                return new Font(FontFamily.GenericSansSerif, f.Rozmiar * 20f / twipyNaJednostke, f.Pogrubienie ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.World);
             }
 
             /// <summary>Draws the section's visible fields at y; returns y below the section.</summary>
-            private double RysujSekcje(Graphics g, Rectangle obszar, SectionTypeEnum typ, double y, object rekord)
+            private double RysujSekcje(Graphics g, RectangleF obszar, SectionTypeEnum typ, double y, object rekord)
             {
                 if (!raport.Sections[typ].Visible)
                 {
@@ -333,18 +394,18 @@ namespace C1.Win.C1Report
                         RysujPole(g, obszar, f, 0, y, rekord);
                     }
                 }
-                return y + raport.Sections[typ].Height;
+                return y + Wysokosc(g, typ);
             }
 
-            private void RysujPole(Graphics g, Rectangle obszar, Field f, double x, double y, object rekord)
+            private void RysujPole(Graphics g, RectangleF obszar, Field f, double x, double y, object rekord)
             {
                 if (!f.Visible)
                 {
                     return;
                 }
-                RectangleF r = new RectangleF(obszar.Left + (float)((x + f.Left) / TwipyNaSetneCala),
-                    obszar.Top + (float)((y + f.Top) / TwipyNaSetneCala),
-                    (float)(f.Width / TwipyNaSetneCala), (float)(f.Height / TwipyNaSetneCala));
+                RectangleF r = new RectangleF(obszar.Left + (float)((x + f.Left) / twipyNaJednostke),
+                    obszar.Top + (float)((y + f.Top) / twipyNaJednostke),
+                    (float)(f.Width / twipyNaJednostke), (float)(WysokoscPola(g, f) / twipyNaJednostke));
                 if (f.Linia)
                 {
                     g.DrawLine(Pens.Black, r.Left, r.Top, r.Right, r.Bottom);
@@ -366,7 +427,7 @@ namespace C1.Win.C1Report
                 }
                 if (f.CheckBox == CheckBoxEnum.CheckBox)
                 {
-                    float bok = Math.Min(r.Height, 12f);
+                    float bok = Math.Min(r.Height, 12f * TwipyNaSetneCala / twipyNaJednostke);
                     g.DrawRectangle(Pens.Black, r.Left, r.Top, bok, bok);
                     if (wartosc is bool && (bool)wartosc)
                     {
@@ -381,7 +442,7 @@ namespace C1.Win.C1Report
                 uklad.Alignment = f.Align == FieldAlignEnum.CenterMiddle ? StringAlignment.Center
                     : f.Align == FieldAlignEnum.RightMiddle ? StringAlignment.Far : StringAlignment.Near;
                 uklad.LineAlignment = f.Align == FieldAlignEnum.LeftTop ? StringAlignment.Near : StringAlignment.Center;
-                using (Font czcionka = new Font(FontFamily.GenericSansSerif, f.Rozmiar, f.Pogrubienie ? FontStyle.Bold : FontStyle.Regular))
+                using (Font czcionka = Czcionka(f))
                 {
                     g.DrawString(tekst, czcionka, Brushes.Black, r, uklad);
                 }
