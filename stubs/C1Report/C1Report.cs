@@ -258,6 +258,7 @@ namespace C1.Win.C1Report
         private class Dokument : PrintDocument
         {
             private const float TwipyNaSetneCala = 14.4f;
+            private const float TwipyNaPunkt = 20f;
 
             private C1Report raport;
             private float twipyNaJednostke;
@@ -311,7 +312,7 @@ namespace C1.Win.C1Report
                     // Mono's printer places text in points but lines in hundredths of an inch, so
                     // the printed page is drawn in points.
                     e.Graphics.PageUnit = GraphicsUnit.Point;
-                    twipyNaJednostke = 20f;
+                    twipyNaJednostke = TwipyNaPunkt;
                 }
                 float skala = TwipyNaSetneCala / twipyNaJednostke;
                 Rectangle margines = e.MarginBounds;
@@ -377,7 +378,7 @@ namespace C1.Win.C1Report
             /// <summary>The field's font sized in page units, so that its text keeps to the field on the printer as in the preview.</summary>
             private Font Czcionka(Field f)
             {
-                return new Font(FontFamily.GenericSansSerif, f.Rozmiar * 20f / twipyNaJednostke, f.Pogrubienie ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.World);
+                return new Font(FontFamily.GenericSansSerif, f.Rozmiar * TwipyNaPunkt / twipyNaJednostke, f.Pogrubienie ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.World);
             }
 
             /// <summary>Draws the section's visible fields at y; returns y below the section.</summary>
