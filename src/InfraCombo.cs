@@ -307,6 +307,7 @@ namespace Infra.Formy
             erpShowError.SetError(this, "");
             erpShowInfo.SetError(this, "");
             errorProviderText = "";
+            ikona = null;
         }
         public string _GetDialogBoxErrorMessage()
         {

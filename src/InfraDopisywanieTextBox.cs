@@ -27,6 +27,10 @@ namespace Infra.Formy
         private string errorProviderText = string.Empty;
         private System.Windows.Forms.ErrorProvider aktywnyErrorProvider = null;
         private Icon ikona = null;
+        private bool dodajWidoczny = true;
+        private bool szukajWidoczny = true;
+        private bool dodajWlaczony = true;
+        private bool szukajWlaczony = true;
         public Icon DajIkoneBledu()
         {
             return ikona;
@@ -179,8 +183,11 @@ namespace Infra.Formy
             get { return pnlDodaj.Visible; }
             set
             {
-                if (pnlDodaj.Visible != value)
+                // The panel reads not visible while the form is hidden, so the value set is kept
+                // and compared instead.
+                if (dodajWidoczny != value)
                 {
+                    dodajWidoczny = value;
                     pnlDodaj.Visible = value;
                     OnDodajVisibleChanged();
                 }
@@ -215,8 +222,11 @@ namespace Infra.Formy
             get { return pnlSzukaj.Visible; }
             set
             {
-                if (pnlSzukaj.Visible != value)
+                // The panel reads not visible while the form is hidden, so the value set is kept
+                // and compared instead.
+                if (szukajWidoczny != value)
                 {
+                    szukajWidoczny = value;
                     pnlSzukaj.Visible = value;
                     OnSzukajVisibleChanged();
                 }
@@ -251,10 +261,11 @@ namespace Infra.Formy
             get { return btnDodaj.Enabled; }
             set
             {
+                // Kept for ReadOnly; the event is raised by the button's EnabledChanged.
+                dodajWlaczony = value;
                 if (btnDodaj.Enabled != value)
                 {
                     btnDodaj.Enabled = value;
-                    OnDodajEnabledChanged();
                 }
             }
         }
@@ -287,10 +298,11 @@ namespace Infra.Formy
             get { return btnSzukaj.Enabled; }
             set
             {
+                // Kept for ReadOnly; the event is raised by the button's EnabledChanged.
+                szukajWlaczony = value;
                 if (btnSzukaj.Enabled != value)
                 {
                     btnSzukaj.Enabled = value;
-                    OnSzukajEnabledChanged();
                 }
             }
         }
@@ -413,20 +425,22 @@ namespace Infra.Formy
 
         /// <summary>
         /// Read-only also disables both buttons, which raises the button EnabledChanged handlers.
+        /// Switched off, it enables only the buttons that DodajWlaczony and SzukajWlaczony left on.
         /// </summary>
         private void UstawReadonly()
         {
             txtTekst.ReadOnly = readOnly;
-            btnDodaj.Enabled = !readOnly;
-            btnSzukaj.Enabled = !readOnly;
+            btnDodaj.Enabled = !readOnly && dodajWlaczony;
+            btnSzukaj.Enabled = !readOnly && szukajWlaczony;
         }
 
         private void OdswiezErrorProvider()
         {
-            // ikona keeps the last active provider's icon and is not reset when errors are
-            // cleared, so DajIkoneBledu can return the icon of an error that was already cleared.
+            // ikona follows the active provider; once errors are cleared there is no icon.
             if (aktywnyErrorProvider != null)
                 ikona = aktywnyErrorProvider.Icon;
+            else
+                ikona = null;
 
             // Only the active provider gets the message; the other two are cleared so exactly one
             // icon shows. With no active provider all three are cleared, which is how _ClearErrors
@@ -484,30 +498,33 @@ namespace Infra.Formy
 
         /// <summary>
         /// Syncs the panel to the button's visibility so hiding the button directly hides the whole
-        /// panel and raises DodajVisibleChanged.
+        /// panel and raises DodajVisibleChanged. A form being hidden hides the panel with the
+        /// button, and that is not followed.
         /// </summary>
         private void btnDodaj_VisibleChanged(object sender, System.EventArgs e)
         {
-            DodajWidoczny = btnDodaj.Visible;
+            if (btnDodaj.Visible != pnlDodaj.Visible)
+                DodajWidoczny = btnDodaj.Visible;
         }
 
         private void btnSzukaj_VisibleChanged(object sender, System.EventArgs e)
         {
-            SzukajWidoczny = btnSzukaj.Visible;
+            if (btnSzukaj.Visible != pnlSzukaj.Visible)
+                SzukajWidoczny = btnSzukaj.Visible;
         }
 
         /// <summary>
-        /// Routes direct changes of btnDodaj.Enabled through DodajWlaczony; the setter sees the
-        /// value already equal and raises no event.
+        /// Every change of btnDodaj.Enabled, through DodajWlaczony, ReadOnly or directly, raises
+        /// DodajEnabledChanged.
         /// </summary>
         private void btnDodaj_EnabledChanged(object sender, System.EventArgs e)
         {
-            DodajWlaczony = btnDodaj.Enabled;
+            OnDodajEnabledChanged();
         }
 
         private void btnSzukaj_EnabledChanged(object sender, System.EventArgs e)
         {
-            SzukajWlaczony = btnSzukaj.Enabled;
+            OnSzukajEnabledChanged();
         }
 
         /// <summary>
@@ -524,11 +541,13 @@ namespace Infra.Formy
         #region Zdarzenia
 
         /// <summary>
-        /// Focus leaving the control validates it immediately and refreshes its error icons.
+        /// Focus leaving the control validates it immediately and refreshes its error icons, while
+        /// WalidacjaAutomatyczna is on.
         /// </summary>
         private void InfraDopisywanieTextBox_Leave(object sender, System.EventArgs e)
         {           
-            _IsOk();
+            if (walidacjaAutomatyczna)
+                _IsOk();
         }
 
         private void InfraDopisywanieTextBox_VisibleChanged(object sender, System.EventArgs e)

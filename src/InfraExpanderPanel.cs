@@ -253,6 +253,7 @@ namespace Infra.Formy
             {
                 Pen pioro = new Pen(System.Drawing.SystemColors.ActiveBorder);
                 e.Graphics.DrawRectangle(pioro, new Rectangle(0, 0, pnlGora.Width - 1, pnlGora.Height - 1));
+                pioro.Dispose();
             }
         }
        
@@ -282,6 +283,7 @@ namespace Infra.Formy
                 // Starts at y = -1 so the top border line falls outside and the frame joins the
                 // header's bottom edge with no doubled line.
                 e.Graphics.DrawRectangle(pioro, new Rectangle(0, -1 , pnlZawartoscRozwinieta.Width - 1, pnlZawartoscRozwinieta.Height));
+                pioro.Dispose();
             }
         }
 

@@ -493,6 +493,7 @@ namespace Infra.Formy
             erpShowRequired.SetError(this, "");
             erpShowError.SetError(this, "");
             errorProviderText = "";
+            ikona = null;
         }
 
         public string _GetDialogBoxErrorMessage()

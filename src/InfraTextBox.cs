@@ -56,6 +56,10 @@ namespace Infra.Formy
                 WyrejestrujKontrolke();
             }
             #endregion
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
             base.Dispose(disposing);
         }
         /// <summary>
@@ -210,8 +214,8 @@ namespace Infra.Formy
                     // Informacja Krytyczna
                     if (e.CriticalError == true)
                     {
-                        // The icon is updated only while errors are shown, so DajIkoneBledu may
-                        // return an earlier icon.
+                        // The icon is set only while errors are shown; otherwise DajIkoneBledu
+                        // returns none.
                         if (bledy)
                         {
                             erpShowError.SetError(this, e.ErrorMessage);
@@ -304,6 +308,7 @@ namespace Infra.Formy
             erpShowError.SetError(this, "");
             erpShowInfo.SetError(this, "");
             errorProviderText = "";
+            ikona = null;
         }
 
         #endregion Public Function

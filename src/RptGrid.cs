@@ -396,6 +396,8 @@ namespace Infra.Formy
             PoleWzorNaglowek.Visible = true;
             PoleWzorLiniaFiltr.Visible = true;
             PoleWzorFiltr.Visible = true;
+            PoleWzorLiniaSuma.Visible = true;
+            PoleWzorSuma.Visible = true;
         }
 
         /// <summary>

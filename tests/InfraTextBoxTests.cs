@@ -12,6 +12,8 @@ public class InfraTextBoxTests
         string komunikat = "";
         bool krytyczny = true;
         t._CustomValidation += delegate (object s, CustomValidationEventArgs e) { e.ErrorMessage = komunikat; e.CriticalError = krytyczny; };
+        bool zwolniony = false;
+        Pomoc.Pole<ErrorProvider>(t, "erpShowRequired").Disposed += delegate { zwolniony = true; };
         using (Pomoc.Pokaz(t))
         {
             Assert.False(t._IsOk());
@@ -39,6 +41,7 @@ public class InfraTextBoxTests
             Assert.True(Pomoc.Klawisz(t, Keys.A).SuppressKeyPress);
             Assert.True(Pomoc.Znak(t, 'a').Handled);
         }
+        Assert.True(zwolniony);
     }
 
     [Fact]

@@ -237,8 +237,14 @@ public class InfraDopisywanieTextBoxTests
         d.SzukajVisibleChanged += delegate { zdarzenia += "sv"; };
         d.DodajEnabledChanged += delegate { zdarzenia += "de"; };
         d.SzukajEnabledChanged += delegate { zdarzenia += "se"; };
-        using (Pomoc.Pokaz(d))
+        InfraDopisywanieTextBox u = new InfraDopisywanieTextBox();
+        using (Form forma = Pomoc.Pokaz(d, u))
         {
+            forma.Hide();
+            u.DodajWidoczny = false;
+            forma.Show();
+            Assert.False(u.DodajWidoczny);
+            Assert.True(u.SzukajWidoczny);
             d.DodajWidoczny = false;
             d.SzukajWidoczny = false;
             Assert.False(Pomoc.Pole<Panel>(d, "pnlDodaj").Visible);
@@ -263,10 +269,13 @@ public class InfraDopisywanieTextBoxTests
         bool krytyczny = true;
         d._CustomValidation += delegate (object s, CustomValidationEventArgs e) { e.ErrorMessage = "Nieznany"; e.CriticalError = krytyczny; };
         TextBox inne = new TextBox();
-        using (Pomoc.Pokaz(d, inne))
+        InfraDopisywanieTextBox bez = new InfraDopisywanieTextBox { WalidacjaAutomatyczna = false };
+        using (Pomoc.Pokaz(d, inne, bez))
         {
             Pomoc.Przejdz(d.PoleTekstowe, inne);
             Assert.Equal("To pole jest wymagane", Pomoc.Blad(d, "erpWymagany"));
+            Pomoc.Przejdz(bez.PoleTekstowe, inne);
+            Assert.Equal("", Pomoc.Blad(bez, "erpWymagany"));
 
             d.Text = "X";
             Assert.False(d._IsOk());
