@@ -279,16 +279,16 @@ namespace Infra.Formy
                 {
                     string nazwaPola = col.Name;
                     int szerokosc = col.WidthDisplay;
-                    object  nazwaSumyKolumy = null;
+                    object  wartoscSumyKolumny = null;
                     // Columns missing from sumy get a null sum, which leaves their footer cell
                     // empty.
                     if (sumy != null && sumy.ContainsKey(col))
                     {
-                        nazwaSumyKolumy = sumy[col];
+                        wartoscSumyKolumny = sumy[col];
                     }
                     raport.DolaczPole(col.Caption, nazwaPola, szerokosc
                            ,szerokoscWszystkichKolumn, col.DataType
-                           ,col.Format, nazwaSumyKolumy);
+                           ,col.Format, wartoscSumyKolumny);
                 }
             }
             // The totals row is shown only when at least one sum was given; an empty dictionary

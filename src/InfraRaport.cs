@@ -22,7 +22,7 @@ namespace Infra.Formy
         {
             // Hard coding sie chlania!!!
 
-            String versja = "1.0";
+            String wersja = "1.0";
             String serwer = "MSSQL wersja 2000";
 
             // The report definition must contain fields named Firma1 to Firma3, Adres1, Operator
@@ -35,7 +35,7 @@ namespace Infra.Formy
                   
             Fields["Operator"].Text = "Tu OPERATOR";
 
-            Fields["Program"].Text = "Wydrukowano programem INFRA-KP wersja " + versja + " C# " + serwer;
+            Fields["Program"].Text = "Wydrukowano programem INFRA-KP wersja " + wersja + " C# " + serwer;
         }
 
 

@@ -29,9 +29,9 @@ namespace Infra.Formy
 
         private bool maskaInfra = false;
         private bool bledy = true;
-        private bool aktualizaujWartosc = true;
+        private bool aktualizujWartosc = true;
         public event ValidateControl _CustomValidation = null;
-        private bool toolTipWymagaAktulizacji = false;
+        private bool toolTipWymagaAktualizacji = false;
 
         public InfraTextBox()
         {
@@ -101,7 +101,7 @@ namespace Infra.Formy
             // 
             this.erpShowInfo.Icon = ((System.Drawing.Icon)(resources.GetObject("erpShowInfo.Icon")));
             // 
-            // RequiredTextBox
+            // InfraTextBox
             // 
             base.ErrorInfo.ErrorMessage = "Wartość nie pasuje do maski";
             base.ErrorInfo.ErrorMessageCaption = "Błąd maski";
@@ -110,7 +110,7 @@ namespace Infra.Formy
             this.VisibleChanged += new System.EventHandler(this.InfraTextBox_VisibleChanged);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.InfraTextBox_KeyDown);
             this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.InfraTextBox_KeyPress);
-            this.Leave += new System.EventHandler(this.RequiredTextBox_Leave);
+            this.Leave += new System.EventHandler(this.InfraTextBox_Leave);
             this.MouseHover += new System.EventHandler(this.InfraTextBox_MouseHover);
             this.Validating += new System.ComponentModel.CancelEventHandler(this.InfraTextBox_Validating);
             ((System.ComponentModel.ISupportInitialize)(this.erpShowRequired)).EndInit();
@@ -312,7 +312,7 @@ namespace Infra.Formy
         }
 
         #endregion Public Function
-        private void RequiredTextBox_Leave(object sender, EventArgs e)
+        private void InfraTextBox_Leave(object sender, EventArgs e)
         {
             #region Od dpwoednich zdarzen
             // Order: capitalise first, then refresh a deferred tooltip, then validate, so the
@@ -326,9 +326,9 @@ namespace Infra.Formy
                     Text = Text.Substring(0, 1).ToUpper() + (Text.Length < 2 ? "" : Text.Substring(1));
                 }
             }
-            if (toolTipWymagaAktulizacji)
+            if (toolTipWymagaAktualizacji)
             {
-                AktulaizujToolTip();
+                AktualizujToolTip();
             }
             _IsOk();
             #endregion
@@ -389,7 +389,7 @@ namespace Infra.Formy
         public bool _WyswietlajBledy { get { return bledy; } set { bledy = value; } } // WyswietlajBledy 
 
         [DefaultValue(true),Description("Czy automatycznie aktualizowac wartosc przy zmianie tekstu. Wylaczenie tej wlasciwosci ma sens zwykle przy ustawieniu TextDetached na false.")]
-        public bool _AktualizujWartosc { get { return aktualizaujWartosc; } set { aktualizaujWartosc = value; } } // AktualizujWartosc 
+        public bool _AktualizujWartosc { get { return aktualizujWartosc; } set { aktualizujWartosc = value; } } // AktualizujWartosc 
 
         #endregion Deklaracje i pola kontrolki
 
@@ -452,7 +452,7 @@ namespace Infra.Formy
         #endregion Zdarzenia kontrolki
         private void InfraTextBox_TextChanged(object sender, EventArgs e)
         {
-            if (aktualizaujWartosc)
+            if (aktualizujWartosc)
             {
                 // Value is reset before the commit so cleared text does not leave the previous
                 // value behind.
@@ -463,11 +463,11 @@ namespace Infra.Formy
             if (Focused)
             {
                 // Nie aktualizuje dopoki uzytkownik nie wyjdzie z pola
-                toolTipWymagaAktulizacji = true;
+                toolTipWymagaAktualizacji = true;
             }
             else
             {
-                AktulaizujToolTip();
+                AktualizujToolTip();
             }
         }
 
@@ -511,10 +511,10 @@ namespace Infra.Formy
             }
         }
 
-        private void AktulaizujToolTip()
+        private void AktualizujToolTip()
         {
             // Clears the deferred flag first so Leave does not update the tooltip again.
-            toolTipWymagaAktulizacji = false;
+            toolTipWymagaAktualizacji = false;
 
             if (!CzyCalyTekstWidoczny())
             {

@@ -500,7 +500,7 @@ namespace Infra.Formy
         /// Example: 150 of 600 pixels on a 10000-wide page gives a 2500-wide field.
         /// </summary>
         public void DolaczPole(string naglowek, string nazwaPola, int szerokoscKolumny
-            , int calkowitaSzerokoscKolumn, Type typDanych, string format, object wartoscSumyKolumy)
+            , int calkowitaSzerokoscKolumn, Type typDanych, string format, object wartoscSumyKolumny)
         {
             double szerokoscStronyRaportu = rptGridRep.Layout.Width;
             // calkowitaSzerokoscKolumn of zero gives an infinite or NaN ratio, so callers must
@@ -562,14 +562,14 @@ namespace Infra.Formy
                 PolePodraportWierszFiltra.Subreport.Fields.Add(liniaFiltr);
             }
 
-            if (wartoscSumyKolumy != null)
+            if (wartoscSumyKolumny != null)
             {
                 Field poleSuma = this.StworzPoleSuma();
                 Field liniaSuma = this.StworzLinieSuma();
                 Field liniaSumaKoniec = this.StworzLinieSuma();
                 poleSuma.Name = nazwaPola + this.numerPola++;
                 // The sum is a fixed value given by the caller, not computed by the report.
-                poleSuma.Value = wartoscSumyKolumy;
+                poleSuma.Value = wartoscSumyKolumny;
                 poleSuma.Left = pozycjaPoziomaLewa;
                 poleSuma.Width = szerokoscPolaKolumny;
                 poleSuma.Format = format;
