@@ -59,8 +59,6 @@ namespace Infra.Formy
             // Assumes the style for mapName exists; MouseDown creates it before any drag can
             // start.
             DataGridTableStyle styl = dataGrid.TableStyles[mapName];
-            DataGridColumnStyle kopia1 = styl.GridColumnStyles[col1];
-            DataGridColumnStyle kopia2 = styl.GridColumnStyles[col2];
             int ilosc = styl.GridColumnStyles.Count;
 
             DataGridTableStyle nowy = new DataGridTableStyle();
@@ -115,9 +113,8 @@ namespace Infra.Formy
             {
                 if (info.Type == DataGrid.HitTestType.ColumnHeader)
                 {
-                    DataGridColumnStyle dc = styl.GridColumnStyles[info.Column];                    
                     dcStyle = styl.GridColumnStyles[info.Column];
-                    firstColIndex = styl.GridColumnStyles.IndexOf(dc);
+                    firstColIndex = styl.GridColumnStyles.IndexOf(dcStyle);
 
                     dragDropInAction = true;
                 }
@@ -139,9 +136,8 @@ namespace Infra.Formy
                 // Only a release over a header reorders; elsewhere the drag is dropped.
                 if (info.Type == DataGrid.HitTestType.ColumnHeader)
                 {
-                    DataGridColumnStyle dc = styl.GridColumnStyles[info.Column];
                     dcStyle = styl.GridColumnStyles[info.Column];
-                    lastColIndex = styl.GridColumnStyles.IndexOf(dc);
+                    lastColIndex = styl.GridColumnStyles.IndexOf(dcStyle);
                     ReshuffleColumns(firstColIndex, lastColIndex);
                 }
                 

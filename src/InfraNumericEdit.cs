@@ -264,17 +264,14 @@ namespace Infra.Formy
                     case InfraNumericFormatEnum.None:
                         if (FormatType == FormatTypeEnum.CustomFormat && !String.IsNullOrEmpty(CustomFormat))
                         {
-                            var x1 = base.EditFormat.CustomFormat = CustomFormat;
-                            base.DisplayFormat.CustomFormat = x1;
+                            base.DisplayFormat.CustomFormat = base.EditFormat.CustomFormat = CustomFormat;
                         }
                         break;
                     case InfraNumericFormatEnum.Decimal2:
                         // Decimal2 forces custom format "F2" on both edit and display, so 3.5
                         // shows as 3.50 while editing and after.
-                        var x2 = base.DisplayFormat.FormatType = base.EditFormat.FormatType = FormatTypeEnum.CustomFormat;
-                        FormatType = x2;
-                        var x3 = base.EditFormat.CustomFormat = "F2";
-                        base.DisplayFormat.CustomFormat = x3;
+                        FormatType = base.DisplayFormat.FormatType = base.EditFormat.FormatType = FormatTypeEnum.CustomFormat;
+                        base.DisplayFormat.CustomFormat = base.EditFormat.CustomFormat = "F2";
                         break;
                 }
 
@@ -439,7 +436,7 @@ namespace Infra.Formy
                 // A required field fails on DBNull, on empty text, or on zero when zero is
                 // disallowed. && binds tighter than ||, so the zero test applies only when
                 // _blednezero is true.
-                if (Value.GetType() == typeof(DBNull) || this.Text.ToString() == "" || decimal.Parse(this.Text) == Decimal.Zero && _blednezero)
+                if (Value.GetType() == typeof(DBNull) || this.Text == "" || decimal.Parse(this.Text) == Decimal.Zero && _blednezero)
                 {
                     string err = "Pole " + _NazwaPola + " jest wymagane!";
                     erpShowError.SetError(this, "");

@@ -241,7 +241,7 @@ namespace Infra.Formy
             // An optional field passes even when a non-critical custom message was set.
             if (_req == false) return true;
 
-            if (this.Text.ToString() == "")
+            if (this.Text == "")
             {
                 string err = "Pole " + _NazwaPola + " jest wymagane!";
 

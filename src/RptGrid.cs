@@ -63,7 +63,6 @@ namespace Infra.Formy
                 PolePodraportWierszFiltra.Width = SzerokoscRaportuLandscape;
                 PoleLiniaFiltrDol.Width = SzerokoscRaportuLandscape;
                 PoleLegenda.Width = SzerokoscRaportuLandscape;
-                PoleFiltrStopkaRaportu.Width = SzerokoscRaportuLandscape;
                 
                 PolePodraportSuma.Width = SzerokoscRaportuLandscape;
                 PoleLiniaSumaDol.Width = SzerokoscRaportuLandscape;
@@ -275,50 +274,42 @@ namespace Infra.Formy
         /// </summary>
         private Field StworzPoleNaglowek()
         {
-            Field zwracaj = this.PoleWzorNaglowek;
-            return (Field)zwracaj.Clone();
+            return (Field)this.PoleWzorNaglowek.Clone();
         }
 
         private Field StworzLinieNaglowek()
         {
-            Field zwracaj = this.PoleWzorLiniaNaglowek;
-            return (Field)zwracaj.Clone();
+            return (Field)this.PoleWzorLiniaNaglowek.Clone();
         }
 
         private Field StworzPoleDetale()
         {
-            Field zwracaj = this.PoleWzorDetale;
-            return (Field)zwracaj.Clone();
+            return (Field)this.PoleWzorDetale.Clone();
         }
 
         private Field StworzLinieDetale()
         {
-            Field zwracaj = this.PoleWzorLiniaDetale;
-            return (Field)zwracaj.Clone();
+            return (Field)this.PoleWzorLiniaDetale.Clone();
         }
 
         private Field StworzPoleFiltr()
         {
-            Field zwracaj = this.PoleWzorFiltr;
-            return (Field)zwracaj.Clone();
+            return (Field)this.PoleWzorFiltr.Clone();
         }
 
         private Field StworzLinieFiltr()
         {
-            Field zwracaj = this.PoleWzorLiniaFiltr;
-            return (Field)zwracaj.Clone();
+            return (Field)this.PoleWzorLiniaFiltr.Clone();
         }
 
         private Field StworzPoleSuma()
         {
-            Field zwracaj = this.PoleWzorSuma;
-            return (Field)zwracaj.Clone();
+            return (Field)this.PoleWzorSuma.Clone();
         }
 
         private Field StworzLinieSuma()
         {
-            Field zwracaj = this.PoleWzorLiniaSuma;
-            return (Field)zwracaj.Clone();
+            return (Field)this.PoleWzorLiniaSuma.Clone();
         }
 
         /// <summary>
