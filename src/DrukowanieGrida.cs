@@ -118,7 +118,7 @@ namespace Infra.Formy
     }
 
     /// <summary>
-    /// Mo¿e s³u¿yæ do wydrukowania grida. ustawia odpowiedni
+    /// Może służyć do wydrukowania grida. ustawia odpowiedni
     /// format kolumn.
     /// </summary>
     public class DrukowanieGrida
@@ -128,14 +128,14 @@ namespace Infra.Formy
         private BindingSource dane;
 
         /// <summary>
-        /// Tworzy nowe okno drukuj¹ce grida. Domyœlna orientacja
+        /// Tworzy nowe okno drukujące grida. Domyślna orientacja
         /// wydruku: Portrait
         /// </summary>
         /// <param name="grid">Grid do wydrukowania</param>
-        /// <param name="bds">Pod³¹czone Ÿród³o danych. Nie mo¿e to byæ
+        /// <param name="bds">Podłączone źródło danych. Nie może to być
         /// dataGrid.DataSource, dataGrid.DataSource.DataSource
-        /// poniewa¿ w tych przypadkach bieg¹cy wiersz nie ustawia siê
-        /// prawid³owo
+        /// ponieważ w tych przypadkach biegący wiersz nie ustawia się
+        /// prawidłowo
         /// </param>
         public DrukowanieGrida(C1FlexGrid grid, BindingSource bds): this(grid, bds, OrientationEnum.Portrait, null)
         {
@@ -145,10 +145,10 @@ namespace Infra.Formy
         /// Tworzy wydruk, z podaną orientacją strony
         /// </summary>
         /// <param name="grid">Grid do wydrukowania</param>
-        /// <param name="bds">Pod³¹czone Ÿród³o danych. Nie mo¿e to byæ
+        /// <param name="bds">Podłączone źródło danych. Nie może to być
         /// dataGrid.DataSource, dataGrid.DataSource.DataSource
-        /// poniewa¿ w tych przypadkach bieg¹cy wiersz nie ustawia siê
-        /// prawid³owo
+        /// ponieważ w tych przypadkach biegący wiersz nie ustawia się
+        /// prawidłowo
         /// </param>
         public DrukowanieGrida(C1FlexGrid grid, BindingSource bds, OrientationEnum orientacja): this(grid, bds, orientacja, null)
         {
@@ -158,17 +158,17 @@ namespace Infra.Formy
         /// Tworzy wydruk, z podanym sposobem formatowania kolumn
         /// </summary>
         /// <param name="grid">Grid do wydrukowania</param>
-        /// <param name="bds">Pod³¹czone Ÿród³o danych. Nie mo¿e to byæ
+        /// <param name="bds">Podłączone źródło danych. Nie może to być
         /// dataGrid.DataSource, dataGrid.DataSource.DataSource
-        /// poniewa¿ w tych przypadkach bieg¹cy wiersz nie ustawia siê
-        /// prawid³owo
+        /// ponieważ w tych przypadkach biegący wiersz nie ustawia się
+        /// prawidłowo
         /// </param>
-        /// <param name="sumy">U¿ywane wtedy, gdy w stopce ma
-        /// siê wyœwietliæ suma wybranych kolumn. Dictionary
-        /// sk³ada siê z pary: Kolumna => Wartoœæ sumy. Dla niezdefiniowanych kolumn
-        /// w stopce pojawi¹ siê puste pola. Gdy sumy nie zawiera 
-        /// ¿adnych kolumn, to Dictionary nie jest tworzony, a stopka
-        /// nie jest wyœwietlana.</param>
+        /// <param name="sumy">Używane wtedy, gdy w stopce ma
+        /// się wyświetlić suma wybranych kolumn. Dictionary
+        /// składa się z pary: Kolumna => Wartość sumy. Dla niezdefiniowanych kolumn
+        /// w stopce pojawią się puste pola. Gdy sumy nie zawiera 
+        /// żadnych kolumn, to Dictionary nie jest tworzony, a stopka
+        /// nie jest wyświetlana.</param>
         public DrukowanieGrida(C1FlexGrid grid, BindingSource bds, OrientationEnum orientacja, Dictionary<Column, object> sumy)
         {
             // Hidden columns are left out of the filter description so the printout only mentions
@@ -239,7 +239,7 @@ namespace Infra.Formy
         /// <summary>
         /// Drukuje raport z użyciem podanych ustawień drukarki.
         /// </summary>
-        /// <param name="ustawieniaDrukarki">Ustawienia drukarki (mo¿na u¿yæ do tego celu 
+        /// <param name="ustawieniaDrukarki">Ustawienia drukarki (można użyć do tego celu 
         /// kontrolki PrintDialog</param>
         public void DrukujGrid(PrinterSettings ustawieniaDrukarki)
         {
@@ -247,8 +247,8 @@ namespace Infra.Formy
         }
 
         /// <summary>
-        ///  Wyœwietla okno umo¿liwiaj¹ce podgl¹d wydruku. Z tego poziomu
-        ///  jest mo¿liwe wydrukowanie raportu.
+        ///  Wyświetla okno umożliwiające podgląd wydruku. Z tego poziomu
+        ///  jest możliwe wydrukowanie raportu.
         /// </summary>
         public void PokazPodgladWydruku()
         {

@@ -6,18 +6,18 @@ namespace Infra.Formy
     using System.ComponentModel;
 
     /// <summary>
-    /// Klasa s³u¿y do nadawania DataGridowi mo¿liwoœci
-    /// sortowania kolumn poprzez przeci¹ganie. Przeciaga siê
+    /// Klasa służy do nadawania DataGridowi możliwości
+    /// sortowania kolumn poprzez przeciąganie. Przeciaga się
     /// do dowolnego miejsca w danej tablicy. Tablica wybierana
-    /// przez mapName. Musi istnieæ.
-    /// Inicjalizacja klasy wywoluje siê przez jej metodę statyczną
+    /// przez mapName. Musi istnieć.
+    /// Inicjalizacja klasy wywoluje się przez jej metodę statyczną
     /// DajDataGridPlus
     /// </summary>
     public class FabrykaDataGridPlus
     {
         /// <summary>
-        /// Zwraca DataGrida obs³uguj¹cego Drag & Drop (przeciaganie)
-        /// w obrêbie danego zbioru danych (tablicy, view)
+        /// Zwraca DataGrida obsługującego Drag & Drop (przeciaganie)
+        /// w obrębie danego zbioru danych (tablicy, view)
         /// </summary>
         /// <param name="dataGrid"> Nie wymaga inicjalizacji TableStyles </param>
         /// <param name="mapName"> MappingName -- parz wyzej </param>

@@ -392,10 +392,10 @@ namespace Infra.Formy
         }
 
         /// <summary>
-        /// D³ugi format daty z .NET nie pasuje do raportu,
-        /// je¿eli format zawiera fragmenty Wednesday, August,
-        /// mo¿na takie daty przypisaæ do pola daty.
-        /// U¿ywane jest wiêc to do konwersji formatu
+        /// Długi format daty z .NET nie pasuje do raportu,
+        /// jeżeli format zawiera fragmenty Wednesday, August,
+        /// można takie daty przypisać do pola daty.
+        /// Używane jest więc to do konwersji formatu
         /// </summary>
         private string DajFormat(string format)
         {
